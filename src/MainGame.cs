@@ -917,7 +917,7 @@ public class MainGame : MonoBehaviour
 					
 					if(Twitter.IsAuthorized())
 					{
-						Twitter.SendTwitter("Can you beat my score of " + ScoreManager.GetScore().ToString("N0") + " points in #BallHop Bowling? Get it FREE for you iPhone/iPod Touch/iPad and Facebook. http://game.example/get");
+						Twitter.SendTwitter(GameFlow.GetTweetText());
 					}
 					else
 					{
