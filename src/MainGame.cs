@@ -870,6 +870,8 @@ public class MainGame : MonoBehaviour
 						
 				gameFlow.PlaySelectSfx();
 				
+				ScoreManager.ResetScore();
+				
 				gameFlow.ReloadGame();
 			}
 			

@@ -160,10 +160,11 @@ public class ScoreManager : MonoBehaviour {
             if (r.gamesPlayedLevel > currentGames) {
                 // Zero-ticket milestones are offered only on the first pass through the list.
                 if (r.ticketBonus == 0 && numReplays != 0) continue;
-                result = (RewardInfo)rewardInfo[i];
-                // Rewrites the stored entry in place, so a second call on the same list adds the
-                // replay offset again; with 1 replay, level 10 becomes 9760.
-                result.gamesPlayedLevel = numReplays*maxLevel + result.gamesPlayedLevel;
+                // A copy, so the stored entry keeps its level for the next call.
+                result = new RewardInfo();
+                result.thumbnail = r.thumbnail;
+                result.ticketBonus = r.ticketBonus;
+                result.gamesPlayedLevel = numReplays*maxLevel + r.gamesPlayedLevel;
                 return result;
             }
         }

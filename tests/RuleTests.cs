@@ -66,7 +66,7 @@ public class RuleTests
 	}
 
 	[Fact]
-	public void NextRewardWrapsPastTheTopLevelAndSkipsPrizesOnReplays()
+	public void NextRewardWrapsPastTheTopLevelSkipsPrizesOnReplaysAndKeepsItsList()
 	{
 		NewScoreManager();
 		ScoreManager.ResetRewardInfo();
@@ -78,6 +78,8 @@ public class RuleTests
 		ScoreManager.RewardInfo next = ScoreManager.GetNextReward();
 		Assert.Equal(9750 + 50, next.gamesPlayedLevel);
 		Assert.Equal(50, next.ticketBonus);
+		PlayerPrefsManager.SetSafeInt("GamesPlayed", 45);
+		Assert.Equal(50, ScoreManager.GetNextReward().gamesPlayedLevel);
 	}
 
 	[Fact]
@@ -115,5 +117,63 @@ public class RuleTests
 		Assert.Equal(3f, MathS.Lerp(2f, 4f, 0.5f));
 		Color c = MathS.ColorLerp(Color.white, Color.clear, 2f);
 		Assert.Equal(0f, c.a);
+	}
+
+	static T Find<T>(string name) where T : Component
+	{
+		return (T)GameObject.Find(name).GetComponent(typeof(T));
+	}
+
+	static Ball Launch(float power)
+	{
+		BallManager balls = Find<BallManager>("BallManager");
+		balls.SetBallStartPosition(0f);
+		balls.LaunchNextBall(0f, power);
+		foreach(GameObject go in Runtime.SceneObjects)
+		{
+			Ball ball = (Ball)go.GetComponent(typeof(Ball));
+			if(ball != null && ball.IsActive()) return ball;
+		}
+		return null;
+	}
+
+	[Fact]
+	public void ThrowPowerIsClampedBetweenAFifthAndFull()
+	{
+		PlayTests.Game();
+		Assert.Equal(8f, Launch(5f).rigidbody.velocity.magnitude, 3);
+		Runtime.Run(3f);
+		Assert.Equal(1.6f, Launch(0f).rigidbody.velocity.magnitude, 3);
+	}
+
+	[Fact]
+	public void AHoleScoresAnActiveBallOnceAndTheGutterScoresNothing()
+	{
+		PlayTests.Game();
+		Table table = Find<Table>("Table");
+		Ball ball = Launch(1f);
+		table.BallInHole(ball, -1, 0);
+		table.BallInHole(ball, 3, 40);
+		Assert.Equal(0, ScoreManager.GetScore());
+		Assert.False(ball.IsActive());
+		Assert.Equal(8, Find<BallManager>("BallManager").GetNumBallsLeft());
+	}
+
+	[Fact]
+	public void TheGameEndsTwoSecondsAfterTheLastBallIsScored()
+	{
+		PlayTests.Game();
+		Table table = Find<Table>("Table");
+		for(int i = 0; i < 8; i++) table.BallInHole(Launch(1f), -1, 0);
+		Runtime.Run(3f);
+		Assert.Equal(GAME_STATE.GAME, GameStateManager.GetGameState());
+		table.BallInHole(Launch(1f), -1, 100);
+		Runtime.Run(1.9f);
+		Assert.Equal(GAME_STATE.GAME, GameStateManager.GetGameState());
+		Runtime.Run(0.2f);
+		Assert.Equal(GAME_STATE.GAME_OVER_REWARD, GameStateManager.GetGameState());
+		Assert.Equal(1, ScoreManager.GetCurrentGameTickets());
+		Assert.Equal(1, ScoreManager.GetTickets());
+		Assert.Equal(1, ScoreManager.GetGamesPlayed());
 	}
 }

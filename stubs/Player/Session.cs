@@ -164,7 +164,10 @@ public class Session
 		if(game != null)
 		{
 			MainGame mainGame = (MainGame)game.GetComponent(typeof(MainGame));
-			o.AppendLine("table " + mainGame.tableMaterial.mainTexture.name + " ball " + mainGame.ballMaterial.mainTexture.name);
+			o.AppendLine("table " + mainGame.tableMaterial.mainTexture.name + " ball " + mainGame.ballMaterial.mainTexture.name +
+				" timeScale " + Time.timeScale.ToString("0.00", CultureInfo.InvariantCulture) +
+				" roll " + GameObject.Find("Zoom").transform.eulerAngles.z.ToString("0.0", CultureInfo.InvariantCulture));
+			Game(o);
 		}
 		Camera camera = Camera.main;
 		foreach(string list in Scenes.Lists)
@@ -185,6 +188,39 @@ public class Session
 			}
 		}
 		Records(o);
+	}
+	
+	// Balls in play, the bonus icons on the holes, and the bonus texts showing.
+	static void Game(StringBuilder o)
+	{
+		foreach(GameObject go in Runtime.SceneObjects)
+		{
+			Ball ball = (Ball)go.GetComponent(typeof(Ball));
+			if(ball != null && ball.IsActive())
+			{
+				o.AppendLine("ball " + go.transform.position + " speed " + go.rigidbody.velocity.magnitude.ToString("0.00", CultureInfo.InvariantCulture) +
+					" toward " + go.rigidbody.velocity.normalized);
+			}
+			Renderer renderer = go.renderer;
+			if(renderer == null || !renderer.enabled || !go.active)
+			{
+				continue;
+			}
+			Transform parent = go.transform.parent;
+			if(parent != null && parent.gameObject.name == "bonus_icons3D")
+			{
+				o.AppendLine("icon " + go.name + " on hole " + Math.Round((Scenes.HoleX(0) - parent.parent.position.x) / (Scenes.HoleX(0) - Scenes.HoleX(1))));
+			}
+			PackedSprite sprite = (PackedSprite)go.GetComponent(typeof(PackedSprite));
+			if(go.GetComponent(typeof(BonusHud)) != null)
+			{
+				o.AppendLine("hud " + (BonusHud.BONUS_ANIM)sprite.playingAnim);
+			}
+			else if(sprite != null)
+			{
+				o.AppendLine("hud " + go.name);
+			}
+		}
 	}
 	
 	static void Records(StringBuilder o)
