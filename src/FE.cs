@@ -2191,6 +2191,7 @@ public class FE : MonoBehaviour
 			prizesPrizesList[i].UpdateIsPurchaseableLocked();
 			prizesPrizesList[i].UpdateTotalTickets();
 		}
+		CheckPrizesAchievements();
 	}
 	
 	public void UpdateSelectedItems()

@@ -157,7 +157,7 @@ public class Session
 			GUITexture guiTexture = go.guiTexture;
 			if(guiTexture != null && guiTexture.enabled)
 			{
-				o.AppendLine("guitexture " + go.name + " " + Text(guiTexture.screenRect));
+				o.AppendLine("guitexture " + go.name + " " + Text(guiTexture.screenRect) + " " + (guiTexture.texture != null ? guiTexture.texture.name : "none") + " " + guiTexture.color);
 			}
 		}
 		GameObject game = GameObject.Find("Game");
