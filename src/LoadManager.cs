@@ -56,6 +56,10 @@ public class LoadManager : MonoBehaviour
 		if(gameFlow.IsWebBuild() == false && Application.platform != RuntimePlatform.Android && downloadData)
 		{
 			yield return StartCoroutine(assetBundleManager.CacheData());	
+			if(AssetBundleManager.IsNewerVersionAvailable())
+			{
+				CustomDialog.ShowAlertDialog("Update available", "A newer version of the game is available. Please update.");
+			}
 		}
 		
 		GameObject common = GameObject.Find("Common");
