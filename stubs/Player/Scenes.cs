@@ -29,7 +29,6 @@ public static class Scenes
 	static void Boot()
 	{
 		GameObject engine = Make("GameEngine", null);
-		engine.AddComponent<AudioSource>();
 		GameFlow gameFlow = Fill(engine.AddComponent<GameFlow>());
 		gameFlow.wavesBannerPos = R(0, 0, 640, 90);
 		engine.AddComponent<LoadManager>();

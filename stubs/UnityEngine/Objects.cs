@@ -38,7 +38,6 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		public readonly Transform transform;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true) { }
 		internal GameObject(string name, bool inScene)
 		{
@@ -74,11 +73,6 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
-		public Component GetComponent(string type)
-		{
-			foreach(Component c in components) if(!c.destroyed && c.GetType().Name == type) return c;
-			return null;
-		}
 		public Component[] GetComponents(Type type) { return components.FindAll(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray(); }
 
 		public T AddComponent<T>() where T : Component, new() { return (T)AddComponent(typeof(T)); }
@@ -110,7 +104,6 @@ namespace UnityEngine
 		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 
 		// Active scene objects only, as in Unity.
 		public static GameObject Find(string name)
@@ -138,7 +131,6 @@ namespace UnityEngine
 		public ParticleEmitter particleEmitter { get { return go.particleEmitter; } }
 		public Rigidbody rigidbody { get { return go.rigidbody; } }
 		public Collider collider { get { return go.collider; } }
-		public AudioSource audio { get { return go.audio; } }
 	}
 
 	public class Behaviour : Component
@@ -149,10 +141,9 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public Coroutine StartCoroutine(IEnumerator routine) { return Runtime.StartCoroutine(this, routine); }
-		public void StopAllCoroutines() { Runtime.coroutines.RemoveAll(c => ReferenceEquals(c.owner, this)); }
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		Vector3 localPos;
 		Quaternion localRot = Quaternion.identity;
@@ -214,10 +205,6 @@ namespace UnityEngine
 			if(p != null) p.children.Add(this);
 		}
 
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int i) { return children[i]; }
-		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
-
 		// A child by name, active or not; "a/b" walks down.
 		public Transform Find(string name)
 		{
@@ -238,7 +225,6 @@ namespace UnityEngine
 			if(relativeTo == Space.World) rotation = q * rotation;
 			else localRot = localRot * q;
 		}
-		public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
 
 		internal IEnumerable<GameObject> Tree()
 		{

@@ -23,15 +23,9 @@ namespace UnityEngine
 	{
 		public Texture mainTexture;
 		public Color color = Color.white;
-		readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 		public Material() { }
-		public Material(Material source)
-		{
-			name = source.name; mainTexture = source.mainTexture; color = source.color;
-			textures = new Dictionary<string, Texture>(source.textures);
-		}
-		public void SetTexture(string propertyName, Texture texture) { textures[propertyName] = texture; }
-		public Texture GetTexture(string propertyName) { Texture t; return textures.TryGetValue(propertyName, out t) ? t : null; }
+		public Material(Material source) { name = source.name; mainTexture = source.mainTexture; color = source.color; }
+		public void SetTexture(string propertyName, Texture texture) { }
 		public void SetTextureScale(string propertyName, Vector2 scale) { }
 	}
 
@@ -39,7 +33,6 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public Material material = new Material();
-		public Material sharedMaterial { get { return material; } set { material = value; } }
 	}
 
 	public class TextMesh : Component

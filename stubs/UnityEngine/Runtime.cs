@@ -226,7 +226,6 @@ namespace UnityEngine
 			}
 			GUI.EndFrame();
 			DestroyQueued();
-			Input.EndFrame();
 		}
 
 		public static void Run(float seconds)

@@ -64,7 +64,6 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get { return mouse; } }
 		public static Vector3 acceleration { get; private set; }
 		public static Touch[] touches { get { return touchList; } }
-		public static int touchCount { get { return touchList.Length; } }
 		public static bool GetMouseButton(int button) { return button == 0 && held; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && downEdge; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && upEdge; }
@@ -83,7 +82,6 @@ namespace UnityEngine
 			touchList = pending;
 			pending = new Touch[0];
 		}
-		internal static void EndFrame() { }
 
 		internal static void Reset()
 		{
@@ -133,7 +131,6 @@ namespace UnityEngine
 		public static string GetString(string key, string defaultValue) { object v; return values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 		public static void SetInt(string key, int value) { values[key] = value; Save(); }
 		public static void SetString(string key, string value) { values[key] = value ?? string.Empty; Save(); }
-		public static void DeleteKey(string key) { values.Remove(key); Save(); }
 		public static IDictionary<string, object> All { get { return values; } }
 
 		public static void Save()
@@ -209,7 +206,6 @@ namespace UnityEngine
 		public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text); }
 		internal TextAsset(byte[] data) { this.data = data; }
 		public string text { get { return Encoding.UTF8.GetString(data); } }
-		public byte[] bytes { get { return data; } }
 	}
 
 	// A bundle wraps the bytes of one file: a PNG is a Texture2D named after the file, anything else
@@ -247,8 +243,6 @@ namespace UnityEngine
 			if(!File.Exists(path)) { error = "Couldn't open file " + path; return; }
 			bytes = File.ReadAllBytes(path);
 		}
-
-		public string text { get { return bytes == null ? string.Empty : Encoding.UTF8.GetString(bytes); } }
 
 		public AssetBundle assetBundle
 		{
