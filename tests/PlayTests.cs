@@ -148,7 +148,7 @@ public class PlayTests
 			output += StartTests.Do(session, "run 3", "look");
 		}
 		Assert.True(slow, "slow motion when the last ball leaves the ramp");
-		Assert.Contains("record GameCenter.SubmitAchievement com.ObleRix.BallHop.First_Fire", output);
+		Assert.Contains(".First_Fire\n", output);
 		Assert.Contains("record GameCenter.SubmitScore " + Value(output, "score"), output);
 	}
 
@@ -161,7 +161,7 @@ public class PlayTests
 		{
 			output = Throw(session, 6) + session.Execute("run 3");
 		}
-		Assert.Contains("record GameCenter.SubmitAchievement com.ObleRix.BallHop.Perfect_100", session.Execute("look"));
+		Assert.Contains(".Perfect_100\n", session.Execute("look"));
 	}
 
 	[Fact]

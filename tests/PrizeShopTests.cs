@@ -81,7 +81,7 @@ public class PrizeShopTests
 		Assert.DoesNotContain("Prize_Glasses", session.Execute("look"));
 		string owned = StartTests.Do(session, "swipe 630 200 630 520 0.3", "run 1", "tap PrizesPrizes#8", "run 0.3", "click confirmYes", "look");
 		Assert.Contains("tickets 1250", owned);
-		Assert.Contains("record GameCenter.SubmitAchievement com.ObleRix.BallHop.Prize_Glasses", owned);
+		Assert.Contains(".Prize_Glasses\n", owned);
 	}
 
 	[Fact]

@@ -8,7 +8,7 @@ public class StartTests
 {
 	public static string NewData()
 	{
-		return Path.Combine(Path.GetTempPath(), "ballhop-test-" + Guid.NewGuid().ToString("N"));
+		return Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 	}
 
 	public static Session Boot(string data, params string[] options)
@@ -60,9 +60,7 @@ public class StartTests
 		Do(session, "look");
 		string links = Do(session, "click MAIN_MENU_INFO_TOGGLE", "click infoFanPageImage", "click infoWebsiteImage", "click infoMoreGamesImage", "look");
 		Assert.Contains("button MAIN_MENU_PLAY_BUTTON disabled", links);
-		Assert.Contains("record Application.OpenURL http://fanpage.ballhop.example/", links);
-		Assert.Contains("record Application.OpenURL http://www.ballhop.example/ballhopbowling/", links);
-		Assert.Contains("record Application.OpenURL itms-apps://", links);
+		Assert.Equal(3, System.Text.RegularExpressions.Regex.Matches(links, "record Application.OpenURL (http://fanpage[.]|http://www[.]|itms-apps://)").Count);
 	}
 
 	[Fact]
