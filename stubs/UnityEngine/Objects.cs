@@ -3,7 +3,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -27,7 +26,7 @@ namespace UnityEngine
 
 		public static Object Instantiate(Object original) { return Runtime.Instantiate(original, null, null); }
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Runtime.Instantiate(original, position, rotation); }
-		internal Object CloneShallow() { Object o = (Object)MemberwiseClone(); return o; }
+		internal Object CloneShallow() { return (Object)MemberwiseClone(); }
 	}
 
 	public class GameObject : Object
@@ -172,7 +171,7 @@ namespace UnityEngine
 			set { localPos = parentTransform == null ? value : parentTransform.InverseTransformPoint(value); }
 		}
 
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 		public Vector3 InverseTransformPoint(Vector3 p)
