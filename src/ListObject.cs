@@ -38,6 +38,7 @@ public class ListObject : MonoBehaviour
 	
 	private FE fe;
 	private GameFlow gameFlow;
+	private Vector3 pressPosition;
 	
 	private void Awake()
 	{
@@ -158,9 +159,15 @@ public class ListObject : MonoBehaviour
 		}
 	}
 	
+	private void OnMouseDown()
+	{
+		pressPosition = transform.position;
+	}
+	
+	// A release is a tap only if the row has not moved with a list drag since it was pressed.
 	private void OnMouseUpAsButton()
 	{
-		if(fe.IsConfirmWindowShowing() || fe.IsThumbnailLargeEnabled())
+		if(fe.IsConfirmWindowShowing() || fe.IsThumbnailLargeEnabled() || transform.position != pressPosition)
 		{
 			return;
 		}

@@ -64,10 +64,12 @@ public class PrizeShopTests
 		Session session = Menu();
 		string top = List(session, "PRIZES_PRIZES_BUTTON");
 		Assert.DoesNotContain("row PrizesPrizes#8 ", top);
-		string scrolled = StartTests.Do(session, "swipe 630 200 630 800 0.3", "run 1", "look");
+		// Drags that begin on a row scroll the list and open nothing.
+		string scrolled = StartTests.Do(session, "swipe 320 279 320 879 0.3", "run 1", "look");
 		Assert.Contains("row PrizesPrizes#8 ", scrolled);
 		Assert.DoesNotContain("row PrizesPrizes#0 ", scrolled);
-		string back = StartTests.Do(session, "swipe 630 800 630 100 0.2", "swipe 630 800 630 100 0.2", "run 2", "look");
+		Assert.DoesNotContain("ThumbnailLarge", scrolled);
+		string back = StartTests.Do(session, "swipe 320 800 320 100 0.2", "swipe 320 800 320 100 0.2", "run 2", "look");
 		Assert.Contains("row PrizesPrizes#0 \"\" \"Locked: 1000 games\" prize_candy_cottoncandy_blue locked at 320,711", back);
 	}
 

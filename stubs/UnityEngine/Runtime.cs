@@ -237,6 +237,7 @@ namespace UnityEngine
 		static void MouseMessages()
 		{
 			if(Input.GetMouseButtonDown(0)) pressedCollider = Physics.ColliderUnderMouse();
+			if(Input.GetMouseButtonDown(0) && pressedCollider != null && pressedCollider.gameObject.active) pressedCollider.gameObject.SendMessage("OnMouseDown");
 			if(Input.GetMouseButtonUp(0))
 			{
 				Collider hit = Physics.ColliderUnderMouse();
