@@ -59,7 +59,7 @@ public class AssetBundleManager : MonoBehaviour
 			CacheAssetBundleData("AssetList", download);
 			
 			TextAsset myList = (TextAsset)download.assetBundle.mainAsset;
-			string[] assetsData = myList.text.Split('\n'); {
+			string[] assetsData = myList.text.Split(new char[] {'\n'}, StringSplitOptions.RemoveEmptyEntries); {
 				
 				PlayerPrefs.SetInt ("Downloading", 0);
 
@@ -224,7 +224,7 @@ public class AssetBundleManager : MonoBehaviour
 			if(asset.error == null) {
 				
 				TextAsset myCachedList = (TextAsset)asset.assetBundle.mainAsset;
-				string[] cachedAssetsData = myCachedList.text.Split('\n');
+				string[] cachedAssetsData = myCachedList.text.Split(new char[] {'\n'}, StringSplitOptions.RemoveEmptyEntries);
 				for(int i=0; i<cachedAssetsData.Length; i++)
 				{
 					

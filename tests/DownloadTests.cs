@@ -25,7 +25,7 @@ public class DownloadTests
 			"\nBall,Beachball,none,1,none,ball_beach_thumb,300,0,ball_beach" +
 			"\nTable,Beach,none,1,none,table_beach_thumb,500,0,table_beach,backboard_beach,wall_beach,floor_beach,none,none,none" +
 			"\nPrize,prize_shell,none,1,none,prize_shell_thumb,200,0" +
-			"\nTheme,none,theme.beach,1,none,theme_beach_thumb");
+			"\nTheme,none,theme.beach,1,none,theme_beach_thumb\n");
 	}
 
 	static Session Boot(string data, string web, string answer, params string[] options)
@@ -64,6 +64,7 @@ public class DownloadTests
 		Assert.Contains("pref table_beach = 1", session.Execute("prefs"));
 
 		string lists = Lists(session);
+		Assert.DoesNotContain("record error", lists);
 		Assert.Contains("row PrizesTables#4 \"\" \"500\" table_beach_thumb", lists);
 		Assert.Contains("row ShopThemes#1 \"\" \"\" theme_beach_thumb", lists);
 		Assert.Contains("record StoreKit.GenerateProductIds tickets.pack1 tickets.pack2 tickets.pack3 tickets.pack4 tickets.pack5 theme.pirate theme.beach", lists);
