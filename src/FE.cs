@@ -1822,28 +1822,28 @@ public class FE : MonoBehaviour
 		//should go back and destroy all lists
 		if(prizesTablesList != null){
 			for(int i = 0; i < prizesTablesList.Length; i++){
-				Destroy(prizesTablesList[i]);
+				Destroy(prizesTablesList[i].gameObject);
 				prizesTablesList[i] = null;
 			}
 			prizesTablesList = null;
 		}
 		if(prizesBallsList != null){
 			for(int i = 0; i < prizesBallsList.Length; i++){
-				Destroy(prizesBallsList[i]);
+				Destroy(prizesBallsList[i].gameObject);
 				prizesBallsList[i] = null;
 			}
 			prizesBallsList = null;
 		}
 		if(prizesPrizesList != null){
 			for(int i = 0; i < prizesPrizesList.Length; i++){
-				Destroy(prizesPrizesList[i]);
+				Destroy(prizesPrizesList[i].gameObject);
 				prizesPrizesList[i] = null;
 			}
 			prizesPrizesList = null;
 		}
 		if(shopTicketsList != null){
 			for(int i = 0; i < shopTicketsList.Length; i++){
-				Destroy(shopTicketsList[i]);
+				Destroy(shopTicketsList[i].gameObject);
 				shopTicketsList[i] = null;
 			}
 			shopTicketsList = null;
