@@ -457,16 +457,13 @@ public class MainGame : MonoBehaviour
 			}
 		}
 
-		// In tuning mode the GameFlow and GameAssets lookups are skipped and play starts directly.
-		// OnGUI and Update still use gameFlow, so those paths expect the non-tuning setup.
-		if(!isTuning)
-		{
-			gameFlow = (GameFlow)(GameObject.Find("GameEngine")).GetComponent(typeof(GameFlow));
-			gameAssets = (GameAssets)(GameObject.Find("GameAssets")).GetComponent(typeof(GameAssets));
-			
-			gameGuiSkin = gameAssets.GetGuiSkin();
-		}
-		else
+		// In tuning mode play starts directly.
+		gameFlow = (GameFlow)(GameObject.Find("GameEngine")).GetComponent(typeof(GameFlow));
+		gameAssets = (GameAssets)(GameObject.Find("GameAssets")).GetComponent(typeof(GameAssets));
+		
+		gameGuiSkin = gameAssets.GetGuiSkin();
+		
+		if(isTuning)
 		{
 			GameStateManager.SetGameState(GAME_STATE.GAME);
 		}

@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -85,6 +86,14 @@ public class PlayTests
 		Session phone = Game("--platform", "IPhonePlayer");
 		Assert.Contains("ballsLeft 9", phone.Execute("key W"));
 		Assert.Contains("ballsLeft 8", Throw(phone, 3));
+
+		// The Game scene with its inspector's isTuning set: the keys still throw.
+		Session tuning = StartTests.Boot(StartTests.NewData());
+		Action game = (Action)Delegate.CreateDelegate(typeof(Action), typeof(Scenes).GetMethod("Game", BindingFlags.NonPublic | BindingFlags.Static));
+		Runtime.RegisterScene("Game", () => { game(); GameObject.Find("Game").GetComponent<MainGame>().isTuning = true; });
+		StartTests.Do(tuning, "click MAIN_MENU_PLAY_BUTTON", "run 3");
+		Assert.Contains("ballsLeft 8", tuning.Execute("key W"));
+		Assert.DoesNotContain("record error", tuning.Execute("look"));
 	}
 
 	[Fact]
