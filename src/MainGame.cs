@@ -667,9 +667,10 @@ public class MainGame : MonoBehaviour
 		rewardMenuRewardTicketData.material.color = fontColor;
 		
 		ticketReward = false;
+		nextGamesPlayedLevel = -1;
 		
 		// Sets nextGamesPlayedLevel and ticketReward before the menus read them. If there is no
-		// next reward, nextGamesPlayedLevel keeps its default of 0.
+		// next reward, nextGamesPlayedLevel stays -1.
 		LoadPrizeThumbnail();
 		
 		// The stored flag is inverted: 0 means tilt is on and 1 means off. Defaults to off the
@@ -821,7 +822,7 @@ public class MainGame : MonoBehaviour
 			
 			string nextLevel = "-";
 		
-			// -1 shows as a dash. The code here never sets -1.
+			// -1, no next reward, shows as a dash.
 			if(nextGamesPlayedLevel != -1)
 			{
 				nextLevel = nextGamesPlayedLevel.ToString("N0");
@@ -1092,6 +1093,8 @@ public class MainGame : MonoBehaviour
 					// A time scale of 0 freezes physics while the menu is open. Every exit path
 					// must set it back to 1.
 					Time.timeScale = 0.0f;
+					
+					return;
 				}
 				
 				if(xpButton.HitTest(Input.mousePosition))
@@ -1110,6 +1113,8 @@ public class MainGame : MonoBehaviour
 				
 					// Frozen like the pause menu. ResumeGame restores the time scale.
 					Time.timeScale = 0.0f;
+					
+					return;
 				}
 			}
 			
