@@ -21,7 +21,7 @@ public class FE : MonoBehaviour
 	bool toggleAudio;
 	bool showInfoMenu;
 	bool showSnsMenu;
-	bool disableAudio;
+	bool audioEnabled;
 	ListObject[] prizesTablesList;
 	GameObject prizesTables;
 	ListObject[] prizesBallsList;
@@ -185,7 +185,7 @@ public class FE : MonoBehaviour
 		// so they count as owned.
 		if(!PlayerPrefs.HasKey("none")){ PlayerPrefsManager.SetSafeInt("none", 1); }
 		
-		disableAudio = GameFlow.IsAudioEnabled();
+		audioEnabled = GameFlow.IsAudioEnabled();
 		isTimeSaver = false;
 		showConfirmWindow = false;
 		// The five ticket-pack flags start at 0 so that Update credits nothing until a purchase
@@ -384,9 +384,9 @@ public class FE : MonoBehaviour
 			GUI.DrawTexture(feAssets.GetMainMenuBottomBackingDividerPos(), commonAssets.bottomBackingDividerImage);
 			
 			//music on/off toggle
-			if(GUI.Toggle(feAssets.GetMainMenuAudioTogglePos(), disableAudio, string.Empty, feGuiSkin.customStyles[4]) != disableAudio){
-				disableAudio = !disableAudio;
-				GameFlow.EnableAudio(disableAudio);
+			if(GUI.Toggle(feAssets.GetMainMenuAudioTogglePos(), audioEnabled, string.Empty, feGuiSkin.customStyles[4]) != audioEnabled){
+				audioEnabled = !audioEnabled;
+				GameFlow.EnableAudio(audioEnabled);
 				gameFlow.PlaySelectSfx();
 			}
 			

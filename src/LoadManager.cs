@@ -247,11 +247,11 @@ public class LoadManager : MonoBehaviour
 			string wallLightmapTexture = PlayerPrefsManager.GetSafeString("LightmapWall");
 			if(wallLightmapTexture != "none")
 			{
-				string cachedPropAsset = "file://" + AssetBundleManager.GetDocumentsPath() + wallLightmapTexture + ".unity3d";
-				WWW assetProp = new WWW(cachedPropAsset);
-				yield return assetProp;
-				if(assetProp.error == null) {	            
-					wallLightmap = assetProp.assetBundle;
+				string cachedWallLightmapAsset = "file://" + AssetBundleManager.GetDocumentsPath() + wallLightmapTexture + ".unity3d";
+				WWW assetWallLightmap = new WWW(cachedWallLightmapAsset);
+				yield return assetWallLightmap;
+				if(assetWallLightmap.error == null) {	            
+					wallLightmap = assetWallLightmap.assetBundle;
 				}
 				else {
 					wallLightmap = null;
@@ -265,11 +265,11 @@ public class LoadManager : MonoBehaviour
 			string floorLightmapTexture = PlayerPrefsManager.GetSafeString("LightmapFloor");
 			if(floorLightmapTexture != "none")
 			{
-				string cachedPropAsset = "file://" + AssetBundleManager.GetDocumentsPath() + floorLightmapTexture + ".unity3d";
-				WWW assetProp = new WWW(cachedPropAsset);
-				yield return assetProp;
-				if(assetProp.error == null) {	            
-					floorLightmap = assetProp.assetBundle;
+				string cachedFloorLightmapAsset = "file://" + AssetBundleManager.GetDocumentsPath() + floorLightmapTexture + ".unity3d";
+				WWW assetFloorLightmap = new WWW(cachedFloorLightmapAsset);
+				yield return assetFloorLightmap;
+				if(assetFloorLightmap.error == null) {	            
+					floorLightmap = assetFloorLightmap.assetBundle;
 				}
 				else {
 					floorLightmap = null;

@@ -58,8 +58,8 @@ public class MainGame : MonoBehaviour
 	private GUISkin gameGuiSkin; 
 	
 	// Setting
-	private bool disableAudio;	
-	private bool disableTilt;
+	private bool audioEnabled;	
+	private bool tiltEnabled;
 	
 	// Main Camera and objects
 	private Camera myCamera;
@@ -680,10 +680,8 @@ public class MainGame : MonoBehaviour
 			PlayerPrefs.SetInt("TiltDisabled", 1);
 		}
 	
-		// Despite the names, these hold the enabled states, and the pause toggles write them back
-		// as enabled.
-		disableAudio = GameFlow.IsAudioEnabled();
-		disableTilt = IsTiltEnabled();
+		audioEnabled = GameFlow.IsAudioEnabled();
+		tiltEnabled = IsTiltEnabled();
 
 		// A GUI X scale above 1 picks the larger ipad swipe limits. TouchEnd scales the points by
 		// the same factor.
@@ -747,24 +745,24 @@ public class MainGame : MonoBehaviour
 			
 			// The toggle returns the new state. A mismatch means it was clicked this frame, so the
 			// flag is flipped and stored.
-			if(disableAudio != GUI.Toggle(gameAssets.GetPauseMenuAudioTogglePos(), disableAudio, string.Empty, gameGuiSkin.customStyles[4])) 
+			if(audioEnabled != GUI.Toggle(gameAssets.GetPauseMenuAudioTogglePos(), audioEnabled, string.Empty, gameGuiSkin.customStyles[4])) 
 			{ 				
-				disableAudio = !disableAudio; 
+				audioEnabled = !audioEnabled; 
 				
-				GameFlow.EnableAudio(disableAudio);
+				GameFlow.EnableAudio(audioEnabled);
 				
 				gameFlow.PlaySelectSfx();
 			}
 			
 			// Same click detection as audio, and the choice is persisted to the inverted
 			// preference.
-			if(disableTilt != GUI.Toggle(gameAssets.GetPauseMenuTiltTogglePos(), disableTilt, string.Empty, gameGuiSkin.customStyles[5])) 
+			if(tiltEnabled != GUI.Toggle(gameAssets.GetPauseMenuTiltTogglePos(), tiltEnabled, string.Empty, gameGuiSkin.customStyles[5])) 
 			{ 								
 				gameFlow.PlaySelectSfx();
 				
-				disableTilt = !disableTilt;
+				tiltEnabled = !tiltEnabled;
 				
-				EnableTilt(disableTilt);
+				EnableTilt(tiltEnabled);
 			}
 		
 			if(GUI.Button(gameAssets.GetPauseMenuRestartButtonPos(), string.Empty, gameGuiSkin.customStyles[1]))
