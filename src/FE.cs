@@ -223,13 +223,13 @@ public class FE : MonoBehaviour
 			}
 			// The play button starts a game straight away; the prize and shop lists do not have to
 			// be built first.
-			if(GUI.Button(feAssets.GetMainMenuPlayButtonPos(), string.Empty, feGuiSkin.customStyles[0])){
+			if(GUI.Button(feAssets.GetMainMenuPlayButtonPos(), string.Empty, feGuiSkin.customStyles[(int)FEAssets.GUISKIN_CUSTOM.MAIN_MENU_PLAY_BUTTON])){
 				gameFlow.PlaySelectSfx();
 				loadManager.LoadGame();
 			}
 			
 			//shop Button
-			if(GUI.Button(feAssets.GetMainMenuShopButtonPos(), string.Empty, feGuiSkin.customStyles[1])){
+			if(GUI.Button(feAssets.GetMainMenuShopButtonPos(), string.Empty, feGuiSkin.customStyles[(int)FEAssets.GUISKIN_CUSTOM.MAIN_MENU_SHOP_BUTTON])){
 				gameFlow.PlaySelectSfx();
 				//NOTE: Web build crashes
 				if(gameFlow.IsWebBuild()){
@@ -241,7 +241,7 @@ public class FE : MonoBehaviour
 			}
 			
 			//prizes Button
-			if(GUI.Button(feAssets.GetMainMenuPrizesButtonPos(), string.Empty, feGuiSkin.customStyles[2])){
+			if(GUI.Button(feAssets.GetMainMenuPrizesButtonPos(), string.Empty, feGuiSkin.customStyles[(int)FEAssets.GUISKIN_CUSTOM.MAIN_MENU_PRIZES_BUTTON])){
 				gameFlow.PlaySelectSfx();
 				GameStateManager.SetGameState(GAME_STATE.PRIZES);
 			}
@@ -273,7 +273,7 @@ public class FE : MonoBehaviour
 					GUI.DrawTexture(feAssets.GetMainMenuGameCenterLoggedOffTextPos(), feAssets.mainMenu.snsLoggedOffTextImage);
 					GUI.enabled = true;
 				}
-				if(GUI.Button(feAssets.GetMainMenuGameCenterLoginPos(), string.Empty, feGuiSkin.customStyles[19])){
+				if(GUI.Button(feAssets.GetMainMenuGameCenterLoginPos(), string.Empty, feGuiSkin.customStyles[(int)FEAssets.GUISKIN_CUSTOM.LOGIN_BUTTON])){
 					gameFlow.PlaySelectSfx();
 					if(GameFlow.IsOnlineConnected()){
 						GameCenter.LoginGameCenter();
@@ -288,7 +288,7 @@ public class FE : MonoBehaviour
 				
 				if(Twitter.IsAuthorized()){
 					GUI.DrawTexture(feAssets.GetMainMenuTwitterLoggedInTextPos(), feAssets.mainMenu.snsLoggedInTextImage);
-					if(GUI.Button(feAssets.GetMainMenuTwitterLoginPos(), string.Empty, feGuiSkin.customStyles[20])){
+					if(GUI.Button(feAssets.GetMainMenuTwitterLoginPos(), string.Empty, feGuiSkin.customStyles[(int)FEAssets.GUISKIN_CUSTOM.LOGOUT_BUTTON])){
 						gameFlow.PlaySelectSfx();
 						if(GameFlow.IsOnlineConnected()){
 							Twitter.LogoutTwitter();
@@ -300,7 +300,7 @@ public class FE : MonoBehaviour
 				}
 				else{
 					GUI.DrawTexture(feAssets.GetMainMenuTwitterLoggedOffTextPos(), feAssets.mainMenu.snsLoggedOffTextImage);
-					if(GUI.Button(feAssets.GetMainMenuTwitterLoginPos(), string.Empty, feGuiSkin.customStyles[19])){
+					if(GUI.Button(feAssets.GetMainMenuTwitterLoginPos(), string.Empty, feGuiSkin.customStyles[(int)FEAssets.GUISKIN_CUSTOM.LOGIN_BUTTON])){
 						gameFlow.PlaySelectSfx();
 						if(GameFlow.IsOnlineConnected()){
 							Twitter.LoginTwitter();
@@ -313,7 +313,7 @@ public class FE : MonoBehaviour
 				
 				if(Facebook.IsSessionValid()){
 					GUI.DrawTexture(feAssets.GetMainMenuFacebookLoggedInTextPos(), feAssets.mainMenu.snsLoggedInTextImage);
-					if(GUI.Button(feAssets.GetMainMenuFacebookLoginPos(), string.Empty, feGuiSkin.customStyles[20])){
+					if(GUI.Button(feAssets.GetMainMenuFacebookLoginPos(), string.Empty, feGuiSkin.customStyles[(int)FEAssets.GUISKIN_CUSTOM.LOGOUT_BUTTON])){
 						gameFlow.PlaySelectSfx();
 						if(GameFlow.IsOnlineConnected()){
 							Facebook.LogoutFacebook();
@@ -325,7 +325,7 @@ public class FE : MonoBehaviour
 				}
 				else{
 					GUI.DrawTexture(feAssets.GetMainMenuFacebookLoggedOffTextPos(), feAssets.mainMenu.snsLoggedOffTextImage);
-					if(GUI.Button(feAssets.GetMainMenuFacebookLoginPos(), string.Empty, feGuiSkin.customStyles[19])){
+					if(GUI.Button(feAssets.GetMainMenuFacebookLoginPos(), string.Empty, feGuiSkin.customStyles[(int)FEAssets.GUISKIN_CUSTOM.LOGIN_BUTTON])){
 						gameFlow.PlaySelectSfx();
 						if(GameFlow.IsOnlineConnected()){
 							Facebook.LoginFacebook();
@@ -384,14 +384,14 @@ public class FE : MonoBehaviour
 			GUI.DrawTexture(feAssets.GetMainMenuBottomBackingDividerPos(), commonAssets.bottomBackingDividerImage);
 			
 			//music on/off toggle
-			if(GUI.Toggle(feAssets.GetMainMenuAudioTogglePos(), audioEnabled, string.Empty, feGuiSkin.customStyles[4]) != audioEnabled){
+			if(GUI.Toggle(feAssets.GetMainMenuAudioTogglePos(), audioEnabled, string.Empty, feGuiSkin.customStyles[(int)FEAssets.GUISKIN_CUSTOM.MAIN_MENU_AUDIO_TOGGLE]) != audioEnabled){
 				audioEnabled = !audioEnabled;
 				GameFlow.EnableAudio(audioEnabled);
 				gameFlow.PlaySelectSfx();
 			}
 			
 			//info toggle
-			if(GUI.Toggle(feAssets.GetMainMenuInfoTogglePos(), showInfoMenu, string.Empty, feGuiSkin.customStyles[3]) != showInfoMenu){
+			if(GUI.Toggle(feAssets.GetMainMenuInfoTogglePos(), showInfoMenu, string.Empty, feGuiSkin.customStyles[(int)FEAssets.GUISKIN_CUSTOM.MAIN_MENU_INFO_TOGGLE]) != showInfoMenu){
 				gameFlow.PlaySelectSfx();
 				showInfoMenu = !showInfoMenu;
 				if(showInfoMenu){
@@ -399,7 +399,7 @@ public class FE : MonoBehaviour
 				}
 			}
 			//sns toggle
-			if(GUI.Toggle(feAssets.GetMainMenuSnsTogglePos(), showSnsMenu, string.Empty, feGuiSkin.customStyles[5]) != showSnsMenu){
+			if(GUI.Toggle(feAssets.GetMainMenuSnsTogglePos(), showSnsMenu, string.Empty, feGuiSkin.customStyles[(int)FEAssets.GUISKIN_CUSTOM.MAIN_MENU_SNS_TOGGLE]) != showSnsMenu){
 				gameFlow.PlaySelectSfx();
 				//NOTE: Web build crashes
 				if(gameFlow.IsWebBuild()){
@@ -456,7 +456,7 @@ public class FE : MonoBehaviour
 			GUI.DrawTexture(feAssets.GetShopHorizontalRulePos(), feAssets.shopMenu.horizontalRuleImage);
 			
 			//upgrade
-			if(GUI.Button(feAssets.GetShopUpgradeButtonPos(), string.Empty, feGuiSkin.customStyles[12])){
+			if(GUI.Button(feAssets.GetShopUpgradeButtonPos(), string.Empty, feGuiSkin.customStyles[(int)FEAssets.GUISKIN_CUSTOM.SHOP_UPGRADE_BUTTON])){
 				// Every shop sub-page requires a network connection; without one only the alert is
 				// shown.
 				if(GameFlow.IsOnlineConnected()){
@@ -470,7 +470,7 @@ public class FE : MonoBehaviour
 			}
 			
 			//tickets
-			if(GUI.Button(feAssets.GetShopTicketsButtonPos(), string.Empty, feGuiSkin.customStyles[13])){
+			if(GUI.Button(feAssets.GetShopTicketsButtonPos(), string.Empty, feGuiSkin.customStyles[(int)FEAssets.GUISKIN_CUSTOM.SHOP_TICKETS_BUTTON])){
 				if(GameFlow.IsOnlineConnected()){
 					gameFlow.PlaySelectSfx();
 					StartCoroutine(BuildFe(GAME_STATE.SHOP_TICKETS));
@@ -484,7 +484,7 @@ public class FE : MonoBehaviour
 			}
 			
 			//themes
-			if(GUI.Button(feAssets.GetShopThemesButtonPos(), string.Empty, feGuiSkin.customStyles[14])){
+			if(GUI.Button(feAssets.GetShopThemesButtonPos(), string.Empty, feGuiSkin.customStyles[(int)FEAssets.GUISKIN_CUSTOM.SHOP_THEMES_BUTTON])){
 				if(GameFlow.IsOnlineConnected()){
 					gameFlow.PlaySelectSfx();
 					shopThemes.SetActiveRecursively(true);
@@ -497,7 +497,7 @@ public class FE : MonoBehaviour
 			}
 			
 			//time saver
-			if(GUI.Button(feAssets.GetShopTimeSaverButtonPos(), string.Empty, feGuiSkin.customStyles[15])){
+			if(GUI.Button(feAssets.GetShopTimeSaverButtonPos(), string.Empty, feGuiSkin.customStyles[(int)FEAssets.GUISKIN_CUSTOM.SHOP_TIMESAVER_BUTTON])){
 				if(GameFlow.IsOnlineConnected()){
 					shopTimeSaver.SetActiveRecursively(true);
 					gameFlow.PlaySelectSfx();
@@ -509,7 +509,7 @@ public class FE : MonoBehaviour
 			}
 			
 			//main menu button
-			if(GUI.Button(commonAssets.GetMainMenuButtonPos(), string.Empty, commonGuiSkin.customStyles[0])){
+			if(GUI.Button(commonAssets.GetMainMenuButtonPos(), string.Empty, commonGuiSkin.customStyles[(int)CommonAssets.GUISKIN_CUSTOM.MAIN_MENU_BUTTON])){
 				GoToMainMenu();
 			}
 			
@@ -534,7 +534,7 @@ public class FE : MonoBehaviour
 			GUI.DrawTexture(feAssets.GetShopUpgradeExclusivesBall3Pos(), feAssets.shopMenu.upgradeExclusivesBall3Image);
 			
 			//back button
-			if(GUI.Button(feAssets.GetBackButtonPos(), string.Empty, feGuiSkin.customStyles[6])){
+			if(GUI.Button(feAssets.GetBackButtonPos(), string.Empty, feGuiSkin.customStyles[(int)FEAssets.GUISKIN_CUSTOM.SHOP_BACK_BUTTON])){
 				GoToShopMenu();
 			}
 			
@@ -551,7 +551,7 @@ public class FE : MonoBehaviour
 			GUI.DrawTexture(feAssets.GetShopHorizontalRulePos(), feAssets.shopMenu.horizontalRuleImage);
 			
 			//back button
-			if(GUI.Button(feAssets.GetBackButtonPos(), string.Empty, feGuiSkin.customStyles[6])){
+			if(GUI.Button(feAssets.GetBackButtonPos(), string.Empty, feGuiSkin.customStyles[(int)FEAssets.GUISKIN_CUSTOM.SHOP_BACK_BUTTON])){
 				GoToShopMenu();
 			}
 			
@@ -568,7 +568,7 @@ public class FE : MonoBehaviour
 			GUI.DrawTexture(feAssets.GetShopHorizontalRulePos(), feAssets.shopMenu.horizontalRuleImage);
 					
 			//back button
-			if(GUI.Button(feAssets.GetBackButtonPos(), string.Empty, feGuiSkin.customStyles[6])){
+			if(GUI.Button(feAssets.GetBackButtonPos(), string.Empty, feGuiSkin.customStyles[(int)FEAssets.GUISKIN_CUSTOM.SHOP_BACK_BUTTON])){
 				GoToShopMenu();
 			}
 			
@@ -591,7 +591,7 @@ public class FE : MonoBehaviour
 			GUI.DrawTexture(feAssets.GetShopTimeSaverUnlockEverythingPos(), feAssets.shopMenu.timeSaverUnlockEverythingImage);
 			
 			//back button
-			if(GUI.Button(feAssets.GetBackButtonPos(), string.Empty, feGuiSkin.customStyles[6])){
+			if(GUI.Button(feAssets.GetBackButtonPos(), string.Empty, feGuiSkin.customStyles[(int)FEAssets.GUISKIN_CUSTOM.SHOP_BACK_BUTTON])){
 				GoToShopMenu();
 			}
 			
@@ -612,28 +612,28 @@ public class FE : MonoBehaviour
 			GUI.Label(feAssets.GetPrizesTicketDataMainPos(), ScoreManager.GetTickets().ToString("N0"), commonAssets.GetFontGuiSkin().label);
 			
 			//prizesBallsButton
-			if(GUI.Button(feAssets.GetPrizesBallsPos(), string.Empty, feGuiSkin.customStyles[7])){
+			if(GUI.Button(feAssets.GetPrizesBallsPos(), string.Empty, feGuiSkin.customStyles[(int)FEAssets.GUISKIN_CUSTOM.PRIZES_BALLS_BUTTON])){
 				gameFlow.PlaySelectSfx();
 				prizesBalls.SetActiveRecursively(true);
 				StartCoroutine(BuildFe(GAME_STATE.PRIZES_BALLS));
 			}
 			
 			//prizesTablesButton
-			if(GUI.Button(feAssets.GetPrizesTablesPos(), string.Empty, feGuiSkin.customStyles[8])){
+			if(GUI.Button(feAssets.GetPrizesTablesPos(), string.Empty, feGuiSkin.customStyles[(int)FEAssets.GUISKIN_CUSTOM.PRIZES_TABLES_BUTTON])){
 				gameFlow.PlaySelectSfx();
 				prizesTables.SetActiveRecursively(true);
 				StartCoroutine(BuildFe(GAME_STATE.PRIZES_TABLES));
 			}
 			
 			//prizesPrizesButton
-			if(GUI.Button(feAssets.GetPrizesPrizesPos(), string.Empty, feGuiSkin.customStyles[9])){
+			if(GUI.Button(feAssets.GetPrizesPrizesPos(), string.Empty, feGuiSkin.customStyles[(int)FEAssets.GUISKIN_CUSTOM.PRIZES_PRIZES_BUTTON])){
 				gameFlow.PlaySelectSfx();
 				prizesPrizes.SetActiveRecursively(true);
 				StartCoroutine(BuildFe(GAME_STATE.PRIZES_PRIZES));
 			}
 			
 			//main menu button
-			if(GUI.Button(commonAssets.GetMainMenuButtonPos(), string.Empty, commonGuiSkin.customStyles[0])){
+			if(GUI.Button(commonAssets.GetMainMenuButtonPos(), string.Empty, commonGuiSkin.customStyles[(int)CommonAssets.GUISKIN_CUSTOM.MAIN_MENU_BUTTON])){
 				GoToMainMenu();
 			}
 			
@@ -650,7 +650,7 @@ public class FE : MonoBehaviour
 			GUI.Label(feAssets.GetPrizesTicketDataSubMenuPos(), ScoreManager.GetTickets().ToString("N0"), commonAssets.GetFontGuiSkin().label);
 			
 			//back button
-			if(GUI.Button(feAssets.GetBackButtonPos(), string.Empty, feGuiSkin.customStyles[11])){
+			if(GUI.Button(feAssets.GetBackButtonPos(), string.Empty, feGuiSkin.customStyles[(int)FEAssets.GUISKIN_CUSTOM.BACK_BUTTON])){
 				GoToPrizesMenu();
 			}
 			
@@ -666,7 +666,7 @@ public class FE : MonoBehaviour
 			GUI.Label(feAssets.GetPrizesTicketDataSubMenuPos(), ScoreManager.GetTickets().ToString("N0"), commonAssets.GetFontGuiSkin().label);
 			
 			//back button
-			if(GUI.Button(feAssets.GetBackButtonPos(), string.Empty, feGuiSkin.customStyles[11])){
+			if(GUI.Button(feAssets.GetBackButtonPos(), string.Empty, feGuiSkin.customStyles[(int)FEAssets.GUISKIN_CUSTOM.BACK_BUTTON])){
 				GoToPrizesMenu();
 			}
 			
@@ -682,7 +682,7 @@ public class FE : MonoBehaviour
 			GUI.Label(feAssets.GetPrizesTicketDataSubMenuPos(), ScoreManager.GetTickets().ToString("N0"), commonAssets.GetFontGuiSkin().label);
 			
 			//back button
-			if(GUI.Button(feAssets.GetBackButtonPos(), string.Empty, feGuiSkin.customStyles[11])){
+			if(GUI.Button(feAssets.GetBackButtonPos(), string.Empty, feGuiSkin.customStyles[(int)FEAssets.GUISKIN_CUSTOM.BACK_BUTTON])){
 				GoToPrizesMenu();
 			}
 			

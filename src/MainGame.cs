@@ -707,12 +707,12 @@ public class MainGame : MonoBehaviour
 		{	
 			GUI.DrawTexture(commonAssets.GetBottomBackingPos(), commonAssets.bottomBackingImage);
 			
-			if(GUI.Button(gameAssets.GetPauseMenuResumeButtonPos(), string.Empty, gameGuiSkin.customStyles[0]))
+			if(GUI.Button(gameAssets.GetPauseMenuResumeButtonPos(), string.Empty, gameGuiSkin.customStyles[(int)GameAssets.GUISKIN_CUSTOM.PAUSED_RESUME_BUTTON]))
 			{
 				ResumeGame();				
 			}
 			
-			if(GUI.Button(gameAssets.GetPauseMenuStoreButtonPos(), string.Empty, gameGuiSkin.customStyles[2]))
+			if(GUI.Button(gameAssets.GetPauseMenuStoreButtonPos(), string.Empty, gameGuiSkin.customStyles[(int)GameAssets.GUISKIN_CUSTOM.PAUSED_STORE_BUTTON]))
 			{
 				if(gameFlow.IsWebBuild())
 				{
@@ -732,7 +732,7 @@ public class MainGame : MonoBehaviour
 				}
 			}
 			
-			if(GUI.Button(gameAssets.GetPauseMenuTicketsButtonPos(), string.Empty, gameGuiSkin.customStyles[3]))
+			if(GUI.Button(gameAssets.GetPauseMenuTicketsButtonPos(), string.Empty, gameGuiSkin.customStyles[(int)GameAssets.GUISKIN_CUSTOM.PAUSED_TICKETS_BUTTON]))
 			{
 				gameFlow.PlaySelectSfx();
 				
@@ -745,7 +745,7 @@ public class MainGame : MonoBehaviour
 			
 			// The toggle returns the new state. A mismatch means it was clicked this frame, so the
 			// flag is flipped and stored.
-			if(audioEnabled != GUI.Toggle(gameAssets.GetPauseMenuAudioTogglePos(), audioEnabled, string.Empty, gameGuiSkin.customStyles[4])) 
+			if(audioEnabled != GUI.Toggle(gameAssets.GetPauseMenuAudioTogglePos(), audioEnabled, string.Empty, gameGuiSkin.customStyles[(int)GameAssets.GUISKIN_CUSTOM.PAUSED_AUDIO_TOGGLE])) 
 			{ 				
 				audioEnabled = !audioEnabled; 
 				
@@ -756,7 +756,7 @@ public class MainGame : MonoBehaviour
 			
 			// Same click detection as audio, and the choice is persisted to the inverted
 			// preference.
-			if(tiltEnabled != GUI.Toggle(gameAssets.GetPauseMenuTiltTogglePos(), tiltEnabled, string.Empty, gameGuiSkin.customStyles[5])) 
+			if(tiltEnabled != GUI.Toggle(gameAssets.GetPauseMenuTiltTogglePos(), tiltEnabled, string.Empty, gameGuiSkin.customStyles[(int)GameAssets.GUISKIN_CUSTOM.PAUSED_TILT_TOGGLE])) 
 			{ 								
 				gameFlow.PlaySelectSfx();
 				
@@ -765,7 +765,7 @@ public class MainGame : MonoBehaviour
 				EnableTilt(tiltEnabled);
 			}
 		
-			if(GUI.Button(gameAssets.GetPauseMenuRestartButtonPos(), string.Empty, gameGuiSkin.customStyles[1]))
+			if(GUI.Button(gameAssets.GetPauseMenuRestartButtonPos(), string.Empty, gameGuiSkin.customStyles[(int)GameAssets.GUISKIN_CUSTOM.PAUSED_RESTART_BUTTON]))
 			{
 				gameFlow.PlaySelectSfx();
 				
@@ -776,7 +776,7 @@ public class MainGame : MonoBehaviour
 				gameFlow.ReloadGame();
 			}
 			
-			if(GUI.Button(gameAssets.GetMainMenuButtonPos(), string.Empty, commonGuiSkin.customStyles[0]))
+			if(GUI.Button(gameAssets.GetMainMenuButtonPos(), string.Empty, commonGuiSkin.customStyles[(int)CommonAssets.GUISKIN_CUSTOM.MAIN_MENU_BUTTON]))
 			{
 				gameFlow.PlaySelectSfx();
 				
@@ -828,7 +828,7 @@ public class MainGame : MonoBehaviour
 			
 			xpMenuNextLevelData.text = nextLevel;
 
-			if(GUI.Button(gameAssets.GetXpMenuResumeButtonPos(), string.Empty, gameGuiSkin.customStyles[0]))
+			if(GUI.Button(gameAssets.GetXpMenuResumeButtonPos(), string.Empty, gameGuiSkin.customStyles[(int)GameAssets.GUISKIN_CUSTOM.PAUSED_RESUME_BUTTON]))
 			{
 				ResumeGame();
 			}
@@ -860,7 +860,7 @@ public class MainGame : MonoBehaviour
 			gameOverTicketsData.text = "+" + ScoreManager.GetCurrentGameTickets().ToString("N0");
 			gameOverTotalTicketsData.text = ScoreManager.GetTickets().ToString("N0");	
 		
-			if(GUI.Button(gameAssets.GetPauseMenuRestartButtonPos(), string.Empty, gameGuiSkin.customStyles[1]))
+			if(GUI.Button(gameAssets.GetPauseMenuRestartButtonPos(), string.Empty, gameGuiSkin.customStyles[(int)GameAssets.GUISKIN_CUSTOM.PAUSED_RESTART_BUTTON]))
 			{	
 				cameraLogic.UnpauseCamera();
 						
@@ -871,7 +871,7 @@ public class MainGame : MonoBehaviour
 				gameFlow.ReloadGame();
 			}
 			
-			if(GUI.Button(gameAssets.GetMainMenuButtonPos(), string.Empty, commonGuiSkin.customStyles[0]))
+			if(GUI.Button(gameAssets.GetMainMenuButtonPos(), string.Empty, commonGuiSkin.customStyles[(int)CommonAssets.GUISKIN_CUSTOM.MAIN_MENU_BUTTON]))
 			{
 				cameraLogic.UnpauseCamera();
 				
@@ -1001,7 +1001,7 @@ public class MainGame : MonoBehaviour
 				rewardMenuRewardTicket.enabled = true;
 			}
 			
-			if(GUI.Button(gameAssets.GetXpMenuResumeButtonPos(), string.Empty, gameGuiSkin.customStyles[0]))
+			if(GUI.Button(gameAssets.GetXpMenuResumeButtonPos(), string.Empty, gameGuiSkin.customStyles[(int)GameAssets.GUISKIN_CUSTOM.PAUSED_RESUME_BUTTON]))
 			{
 				gameFlow.PlaySelectSfx();
 				
