@@ -148,15 +148,13 @@ public class BallManager : MonoBehaviour {
 	
 	private int GetNextBallIndex ()
 	{
-		int nextBallIndex = -1;
-		
 		for (int i=0; i<balls.Length; i++) {
 			if (balls [i].CanBeLaunched () && !balls [i].IsActive ()) {
 				return i;
 			}
 		}
 		
-		return nextBallIndex;
+		return -1;
 	}//GetNextBallIndex
 	
 	public IEnumerator RegisterScore ()

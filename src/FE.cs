@@ -371,8 +371,7 @@ public class FE : MonoBehaviour
 						Application.OpenURL("http://www.ballhop.example/games.html");
 					}
 					else{
-						string url = "itms-apps://itunes.com/apps/oblerix/";
-						Application.OpenURL(url);
+						Application.OpenURL("itms-apps://itunes.com/apps/oblerix/");
 					}
 				}
 			}
@@ -1617,8 +1616,7 @@ public class FE : MonoBehaviour
 				prizesTablesList[i].SetGpLevel(myTableInfo.gamesPlayedLevel);
 				prizesTablesList[i].SetBuyId("Table-" + myTableInfo.name);
 				
-				int numTickets = myTableInfo.ticketAmount;
-				prizesTablesList[i].SetNumTickets(numTickets);
+				prizesTablesList[i].SetNumTickets(myTableInfo.ticketAmount);
 				
 				prizesTablesList[i].SetType(ListObject.LIST_TYPE.PRIZE);
 				
@@ -1696,8 +1694,7 @@ public class FE : MonoBehaviour
 				prizesPrizesList[i].SetThemeId(myPrizeInfo.theme);
 				prizesPrizesList[i].SetBuyId("Prize-" + myPrizeInfo.name);
 				
-				int numTickets = myPrizeInfo.ticketAmount;
-				prizesPrizesList[i].SetNumTickets(numTickets);
+				prizesPrizesList[i].SetNumTickets(myPrizeInfo.ticketAmount);
 				
 				prizesPrizesList[i].SetType(ListObject.LIST_TYPE.PRIZE);
 				

@@ -86,8 +86,7 @@ public class LoadingAnimation : MonoBehaviour
 				{
 					GUI.color = temp;
 				}
-				Rect rect = GameFlow.GetScaledRect(dotPos[i]);
-				GUI.DrawTexture(rect, dotImage);
+				GUI.DrawTexture(GameFlow.GetScaledRect(dotPos[i]), dotImage);
 			}
 
 			if(index == dotPos.Length)

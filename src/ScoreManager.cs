@@ -35,8 +35,7 @@ public class ScoreManager : MonoBehaviour {
             // The multiplier applies only to positive points; zero or negative scores change
             // nothing and do not refresh the scoreboard.
             myScore += score*myMultiplier;
-            int highScore = GetHighScore();
-            if (myScore > highScore) {
+            if (myScore > GetHighScore()) {
                 // The high score is written on each add while above the old best, not only at
                 // round end.
                 PlayerPrefsManager.SetSafeInt("HighScore", myScore);
@@ -63,8 +62,7 @@ public class ScoreManager : MonoBehaviour {
         PlayerPrefsManager.SetSafeInt("Tickets", num);
     }
     public static void AddTickets(int num) {
-        int myNewTickets = GetTickets() + num;
-        PlayerPrefsManager.SetSafeInt("Tickets", myNewTickets);
+        PlayerPrefsManager.SetSafeInt("Tickets", GetTickets() + num);
     }
     public static int GetHighScore() {
         return PlayerPrefsManager.GetSafeInt("HighScore");
