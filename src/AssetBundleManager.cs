@@ -8,7 +8,7 @@ using System;
 
 public class AssetBundleManager : MonoBehaviour
 {	
-	//TESTING2 -> Setting up asset bundles. 
+	//Setting up asset bundles. 
 	private static string serverVersion;
 	private string url;
 	public Texture tableTexture;
@@ -18,7 +18,7 @@ public class AssetBundleManager : MonoBehaviour
 	private static WWW assetDownload;
 	private bool showedDownloadingWindow;
 		
-	//TESTING2 ->  Downloading files
+	//Downloading files
 	// 1 Get the file name, version, path, and table/ball settings from the server. 
 	// 2 If the file name versions don't match the IOS files, the pass them to be downloaded
 	// 3 Shove the file into your documents folder. Support.Apple.Com/library
@@ -48,7 +48,6 @@ public class AssetBundleManager : MonoBehaviour
 		AssetBundleManager.serverVersion = gameVersion;
 	}
 	
-	//FIRST
 	public IEnumerator CacheData(){
 		string downloadString = this.url + "AssetList" + ".unity3d";
 

@@ -223,7 +223,7 @@ public class Ball : MonoBehaviour {
 			sfxVolume = Mathf.Clamp (mag * gameAudioAssets.alleyBankVolumeFactor, 0f, 1f);
 			PlaySfx (gameAudioAssets.alleyBankClip, sfxVolume);
 			
-		//TESTING2 -> Note this is important, this is hitting the rubber
+		//Note this is important, this is hitting the rubber
 		} else if (tag == "Rubber") {
 			sfxVolume = Mathf.Clamp (mag * gameAudioAssets.hitRubberVolumeFactor, 0f, 1f);
 			PlaySfx (gameAudioAssets.hitRubberClip, sfxVolume);
